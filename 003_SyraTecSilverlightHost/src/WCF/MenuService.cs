@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using SyraTec.Silverlight.Model;
+using SyraTec.Silverlight.DataAccess;
+
+
+namespace SyraTec.Silverlight.Host.WCF
+{
+    public class MenuService
+    {
+        public List<MenuM> GetAllMenu()
+        {
+            using (MenuDA da = new MenuDA())
+            {
+                List<MenuM> results = da.GetAllMenu();
+                return results;
+            }
+        }
+
+        public void DelMenu(Guid Id)
+        {
+            using (MenuDA da = new MenuDA())
+            {
+                da.DelMenu(Id);
+            }
+        }
+
+        public void AddMenu(MenuM m)
+        {
+            using (MenuDA da = new MenuDA())
+            {
+                da.AddMenu(m);
+            }
+        }
+        public void UpdateMenu(MenuM m)
+        {
+            using (MenuDA da = new MenuDA())
+            {
+                da.UpdateMenu(m);
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization.Json;
+using System.Windows.Browser;
+
+namespace RTMDemo.Frame.Common
+{
+    public class Utility
+    {
+        /// <summary>
+        /// Returns "" when the key is absent or its entry holds more than one '='; the value is
+        /// returned untrimmed and undecoded. Names are trimmed because entries after the first
+        /// begin with a space.
+        /// </summary>
+        public string GetCookie(string key)
+        {
+            var cookieString = HtmlPage.Document.Cookies;
+            string[] cookies = cookieString.Split(';');
+            foreach (var item in cookies)
+            {
+                String[] nameValue = item.Split('=');
+                if (nameValue.Length == 2)
+                {
+                    if (nameValue[0].Trim() == key)
+                    {
+                        return nameValue[1];
+                    }
+                }
+            }
+            return "";
+        }
+
+        public static void DeleteCookie(string key)
+        {
+            var cookieString = HtmlPage.Document.GetProperty("cookie") as string;
+
+            // An expiry in the past makes the browser drop the cookie; no path is given, so only
+            // the cookie at the default path matches.
+            DateTime expireTime = DateTime.UtcNow - TimeSpan.FromDays(1);
+            var cookieKey = String.Format("{0}=;expires={1}", key, expireTime.ToString("R"));
+            HtmlPage.Document.SetProperty("cookie", cookieKey);
+        }
+
+        public static void SetCookie(string key, string value)
+        {
+            DateTime expireTime = DateTime.Now + TimeSpan.FromDays(7);
+            // value must not contain ';', which would end the cookie value.
+            var cookieKey = String.Format("{0}={1};expires={2}", key, value, expireTime.ToString("R"));
+            HtmlPage.Document.SetProperty("cookie", cookieKey);
+        }
+
+        /// <summary>
+        /// tar must not be null and its type must be serializable by DataContractJsonSerializer;
+        /// the copy has the same runtime type.
+        /// </summary>
+        public static object DeepCopy(object tar)
+        {
+            MemoryStream memoryStream = new MemoryStream();
+
+            DataContractJsonSerializer json = new DataContractJsonSerializer(tar.GetType());
+            json.WriteObject(memoryStream, tar);
+            memoryStream.Seek(0, SeekOrigin.Begin);
+            object obj = json.ReadObject(memoryStream);
+            return obj;
+        }
+    }
+}
