@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using SyraTec.Silverlight.Model;
-using SyraTec.Silverlight.DataAccess;
+using RTMDemo.Model;
+using RTMDemo.DataAccess;
 
 
 namespace SyraTec.Silverlight.Host.WCF

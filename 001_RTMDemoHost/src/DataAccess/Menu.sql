@@ -1,0 +1,8 @@
+CREATE TABLE IF NOT EXISTS Menu (
+    Id TEXT PRIMARY KEY,
+    ParentId TEXT NOT NULL,
+    MenuName TEXT,
+    Url TEXT,
+    MenuDes TEXT,
+    OrderNum INTEGER NOT NULL DEFAULT 0
+);
