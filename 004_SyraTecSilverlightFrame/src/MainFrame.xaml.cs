@@ -12,6 +12,8 @@ using SyraTec.Silverlight.Frame.Controls;
 using SyraTec.Silverlight.Frame.Common;
 using SyraTec.Silverlight.Frame.Client;
 using System.Windows.Browser;
+using HiPage = RTMDemo.Frame.HiPage;
+using PageContainer = RTMDemo.Frame.Controls.PageContainer;
 
 
 namespace SyraTec.Silverlight.Frame

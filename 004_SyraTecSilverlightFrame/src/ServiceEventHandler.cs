@@ -1,3 +1,5 @@
+using RTMDemo.Frame;
+
 namespace SyraTec.Silverlight.Frame
 {
     /// <summary>

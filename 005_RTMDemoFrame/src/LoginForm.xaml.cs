@@ -5,6 +5,7 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using RTMDemo.Frame.Common;
+using SyraTec.Silverlight.Frame.Common;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 

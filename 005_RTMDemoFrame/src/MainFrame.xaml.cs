@@ -6,7 +6,8 @@ using System.Windows.Browser;
 using System.Windows.Controls;
 using RTMDemo.Frame.Common;
 using System.Json;
-using RTMDemo.Frame.Client;
+using SyraTec.Silverlight.Frame.Client;
+using SyraTec.Silverlight.Frame.Common;
 using RTMDemo.Frame.Controls;
 using System.Windows.Media;
 

@@ -7,6 +7,7 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using SyraTec.Silverlight.Frame.Client;
 using SyraTec.Silverlight.Frame.Common;
+using RTMDemo.Frame;
 
 
 namespace SyraTec.Silverlight.Frame.Client

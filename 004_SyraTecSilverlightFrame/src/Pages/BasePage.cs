@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SyraTec.Silverlight.Frame.Common;
 using SyraTec.Silverlight.Frame.Controls;
+using RTMDemo.Frame.Controls;
 
 namespace SyraTec.Silverlight.Frame.Pages
 {

@@ -1,9 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using SyraTec.Silverlight.Frame.Client;
-using SyraTec.Silverlight.Frame.Common.EntityClass;
+using RTMDemo.Frame.Controls;
 using SyraTec.Silverlight.Frame.Controls;
-using SyraTec.Silverlight.Frame.Function.SysUI;
 using SyraTec.Silverlight.Frame.Common;
 using System.Windows.Media.Effects;
 

@@ -6,6 +6,7 @@ using System.Windows.Media.Animation;
 using SyraTec.Silverlight.Frame.Client;
 using System;
 using SyraTec.Silverlight.Frame.Common;
+using RTMDemo.Frame.Common;
 namespace SyraTec.Silverlight.Frame.Pages.Sys
 {
     public partial class MenuLE : BasePage
@@ -86,7 +87,7 @@ namespace SyraTec.Silverlight.Frame.Pages.Sys
             var menuObj = item.DataContext as MenuM;
             // The form edits a copy, so the cached menu in AllMenu stays unchanged until the
             // service confirms a save.
-            var menuObjNew = Utility.DeepCopy<MenuM>(menuObj);
+            var menuObjNew = (MenuM)Utility.DeepCopy(menuObj);
             this.MenuFormG.DataContext = menuObjNew;
             var tm = ViewUtility.AllMenu.Where(m => m.Id == menuObj.ParentId).FirstOrDefault();
             // A menu with no matching parent falls back to the placeholder at index 0.

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using RTMDemo.Frame.Controls;
+using SyraTec.Silverlight.Frame.Pages;
 
 
 namespace RTMDemo.Frame.Pages.Sys

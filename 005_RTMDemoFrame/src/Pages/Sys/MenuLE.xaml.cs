@@ -6,7 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using RTMDemo.Frame.Common;
-using RTMDemo.Frame.Client;
+using SyraTec.Silverlight.Frame.Client;
+using SyraTec.Silverlight.Frame.Common;
+using SyraTec.Silverlight.Frame.Pages;
 
 namespace RTMDemo.Frame.Pages.Sys
 {
