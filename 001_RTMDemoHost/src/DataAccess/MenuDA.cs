@@ -12,6 +12,9 @@ namespace RTMDemo.DataAccess
     /// </summary>
     public class MenuDA : IDisposable
     {
+        //表结构随程序集发布，每个进程只读取一次
+        private static readonly string Schema = new StreamReader(typeof(MenuDA).Assembly.GetManifestResourceStream("RTMDemo.DataAccess.Menu.sql")).ReadToEnd();
+
         private SqliteConnection conn;
 
         public MenuDA()
@@ -19,9 +22,9 @@ namespace RTMDemo.DataAccess
             conn = new SqliteConnection(ConfigurationManager.ConnectionStrings["MenuDB"].ConnectionString);
             conn.Open();
             //新数据库时建表
-            using (StreamReader reader = new StreamReader(typeof(MenuDA).Assembly.GetManifestResourceStream("RTMDemo.DataAccess.Menu.sql")))
+            using (SqliteCommand cmd = new SqliteCommand(Schema, conn))
             {
-                Execute(reader.ReadToEnd(), null);
+                cmd.ExecuteNonQuery();
             }
         }
 
@@ -70,15 +73,12 @@ namespace RTMDemo.DataAccess
         {
             using (SqliteCommand cmd = new SqliteCommand(sql, conn))
             {
-                if (m != null)
-                {
-                    cmd.Parameters.AddWithValue("@Id", m.Id.ToString());
-                    cmd.Parameters.AddWithValue("@ParentId", m.ParentId.ToString());
-                    cmd.Parameters.AddWithValue("@MenuName", m.MenuName);
-                    cmd.Parameters.AddWithValue("@Url", m.Url);
-                    cmd.Parameters.AddWithValue("@MenuDes", m.MenuDes);
-                    cmd.Parameters.AddWithValue("@OrderNum", m.OrderNum);
-                }
+                cmd.Parameters.AddWithValue("@Id", m.Id.ToString());
+                cmd.Parameters.AddWithValue("@ParentId", m.ParentId.ToString());
+                cmd.Parameters.AddWithValue("@MenuName", m.MenuName);
+                cmd.Parameters.AddWithValue("@Url", m.Url);
+                cmd.Parameters.AddWithValue("@MenuDes", m.MenuDes);
+                cmd.Parameters.AddWithValue("@OrderNum", m.OrderNum);
                 cmd.ExecuteNonQuery();
             }
         }
