@@ -11,8 +11,8 @@ namespace RTMDemo.Frame
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {
-            // 以 SyraTec.Silverlight.Frame.MainFrame 为主界面
-            this.RootVisual = new SyraTec.Silverlight.Frame.MainFrame();
+            // 以 RTMDemo.Frame.MainFrame 为主界面：它按 RTMDemo.Frame.{Url} 打开页面（空 Url 打开 HiPage）
+            this.RootVisual = new MainFrame();
         }
     }
 }
