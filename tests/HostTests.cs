@@ -84,12 +84,22 @@ namespace RTMDemo.Host.Tests
         }
 
         [TestCaseSource(nameof(Hosts))]
-        public void UnknownMethodOrBadParametersGetTheErrorReply(string ns)
+        public void UnknownMethodBadParametersOrAFailingServiceGetTheErrorReply(string ns)
         {
-            StringAssert.StartsWith("我们不提供此服务的元数据", Call(ns, "MenuService", "NoSuchMethod"));
-            // p0 不是 Guid 的 JSON；多出的 p1 没有对应的参数
-            StringAssert.StartsWith("我们不提供此服务的元数据", Call(ns, "MenuService", "DelMenu", "12"));
-            StringAssert.StartsWith("我们不提供此服务的元数据", Call(ns, "MenuService", "DelMenu", "\"" + Guid.NewGuid() + "\"", "1"));
+            string path = ns + ".WCF.MenuService";
+            Guid id = Guid.NewGuid();
+            Call(ns, "MenuService", "AddMenu", Menu(id, "重复", 1));
+            foreach (var res in new[] {
+                Send(path, path + ".NoSuchMethod"),
+                // p0 不是 Guid 的 JSON；多出的 p1 没有对应的参数；同一 Id 再次增加时服务抛出异常
+                Send(path, path + ".DelMenu", "p0", "12"),
+                Send(path, path + ".DelMenu", "p0", "\"" + Guid.NewGuid() + "\"", "p1", "1"),
+                Send(path, path + ".AddMenu", "p0", Menu(id, "重复", 1)) })
+            {
+                Assert.AreEqual(HttpStatusCode.InternalServerError, res.StatusCode);
+                StringAssert.StartsWith("我们不提供此服务的元数据", res.Content.ReadAsStringAsync().Result);
+            }
+            Call(ns, "MenuService", "DelMenu", "\"" + id + "\"");
         }
 
         [Test]

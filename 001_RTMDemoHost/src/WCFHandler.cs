@@ -65,6 +65,7 @@ namespace RTMDemo.Host
                 context.Response.Write(result);
                 context.Response.Flush();
              }catch {
+                context.Response.StatusCode = 500;
                 context.Response.Write("我们不提供此服务的元数据~<br />");
                 context.Response.Write("bribenor~<br />努力成就梦想~");
             

@@ -14,7 +14,7 @@ namespace RTMDemo.Host
             Assembly execAssembly = typeof(WCFRouteTable).Assembly;
             Type[] types = execAssembly.GetTypes();
             foreach (Type type in types) {
-                if (type.FullName.StartsWith("RTMDemo.Host.WCF")) {
+                if (type.FullName.StartsWith("RTMDemo.Host.WCF.")) {
                     routeService.Add(type.FullName,type);
                     MethodInfo[] methods = type.GetMethods();
                     foreach (MethodInfo med in methods) {

@@ -67,6 +67,7 @@ namespace SyraTec.Silverlight.Host
             }
             catch
             {
+                context.Response.StatusCode = 500;
                 context.Response.Write("我们不提供此服务的元数据~<br />");
                 context.Response.Write("blog.example/author~<br />");
             }

@@ -16,7 +16,7 @@ namespace SyraTec.Silverlight.Host
 
             foreach (Type type in results)
             {
-                if(type.FullName.StartsWith("SyraTec.Silverlight.Host.WCF"))
+                if(type.FullName.StartsWith("SyraTec.Silverlight.Host.WCF."))
                 {
                     routeService.Add(type.FullName, type);
                     MethodInfo[] methodResults = type.GetMethods();

@@ -31,12 +31,18 @@ namespace SyraTec.Silverlight.Frame
         void MainPage_Loaded(object sender, RoutedEventArgs e)
         {
             LoginForm lform = new LoginForm();
+            // Pages and menus load only after the dialog closes with DialogResult true (OK).
+            lform.Closed += (o, ce) =>
+            {
+                if (lform.DialogResult != true)
+                    return;
+                HiPage test = new HiPage();
+                this.Init(test, "欢迎");
+                // The menu loads asynchronously, so the top buttons appear only when the service
+                // completes.
+                this.InitMenu();
+            };
             lform.Show();
-            HiPage test = new HiPage();
-            this.Init(test, "欢迎");
-            // The menu loads asynchronously, so the top buttons appear only when the service
-            // completes.
-            this.InitMenu();
         }
 
 
@@ -56,7 +62,7 @@ namespace SyraTec.Silverlight.Frame
             {
                 TabItem tai = io as TabItem;
                 if (tai.Content == null)
-                    return;
+                    continue;
                 string cName = tai.Content.GetType().FullName;//获取子元素类的全名
                 //如与选择器选择的类型一致，说明当前菜单所需要调入的内容已加载
                 if (cName.Equals(fullName))
@@ -85,9 +91,9 @@ namespace SyraTec.Silverlight.Frame
         void CloseTabBtnClick(object sender, RoutedEventArgs e)
         {
             DependencyObject obj = (DependencyObject)e.OriginalSource;
-            // Walk up the visual tree from the clicked button until an element of exactly type
-            // TabItem is reached.
-            while (obj.GetType() != typeof(TabItem))
+            // Walk up the visual tree from the clicked button until a TabItem, or a subclass such
+            // as PageContainer, is reached.
+            while (!(obj is TabItem))
             {
                 obj = VisualTreeHelper.GetParent(obj);
             }

@@ -24,12 +24,16 @@ namespace RTMDemo.Frame
         void MainPage_Loaded(object sender, RoutedEventArgs e)
         {
             LoginForm form = new LoginForm();
+            // Pages and menus load only after the dialog closes with DialogResult true (OK).
+            form.Closed += (o, ce) =>
+            {
+                if (form.DialogResult != true)
+                    return;
+                HiPage hi = new HiPage();
+                Init(hi,"欢迎");
+                InitMenu();
+            };
             form.Show();
-
-            
-            HiPage hi = new HiPage();
-            Init(hi,"欢迎");
-            InitMenu();
         }
 
         
@@ -104,7 +108,7 @@ namespace RTMDemo.Frame
                 TabItem ti = o as TabItem;
                 if (ti.Content == null)
                 {
-                    return;
+                    continue;
                 }
                 string typeName = ti.Content.GetType().FullName;
                 if (typeName.Equals(url))
@@ -135,7 +139,7 @@ namespace RTMDemo.Frame
                       (DependencyObject)e.OriginalSource;
             // This walks up the visual tree from the clicked element to the TabItem that holds the
             // close button.
-            while (dep.GetType() != typeof(TabItem))
+            while (!(dep is TabItem))
             {
                 dep = VisualTreeHelper.GetParent(dep);
             }

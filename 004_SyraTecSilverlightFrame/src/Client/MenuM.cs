@@ -113,7 +113,7 @@ namespace SyraTec.Silverlight.Frame.Client
         /// <summary>
         /// 菜单序号
         /// </summary>
-        [RegularExpression("[1-9]+[0-9]",ErrorMessage="只能输入数字"),Display(Name = "菜单排序"),DataMemberAttribute()]
+        [RegularExpression("[1-9][0-9]*",ErrorMessage="只能输入数字"),Display(Name = "菜单排序"),DataMemberAttribute()]
         public int OrderNum
         {
             get

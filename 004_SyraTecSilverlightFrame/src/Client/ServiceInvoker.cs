@@ -45,6 +45,9 @@ namespace SyraTec.Silverlight.Frame.Client
             // 在界面线程上调用，完成事件也回到界面线程
             client.UploadStringCompleted += (sender, e) =>
             {
+                // 宿主回答错误状态或无法连接时抛出该错误，不作为完成报告
+                if (e.Error != null)
+                    throw e.Error;
                 ServiceEventArgs args = new ServiceEventArgs();
                 if (resultType != null)
                 {

@@ -43,7 +43,7 @@ namespace RTMDemo.Frame.Common
 
         public static void SetCookie(string key, string value)
         {
-            DateTime expireTime = DateTime.Now + TimeSpan.FromDays(7);
+            DateTime expireTime = DateTime.UtcNow + TimeSpan.FromDays(7);
             // value must not contain ';', which would end the cookie value.
             var cookieKey = String.Format("{0}={1};expires={2}", key, value, expireTime.ToString("R"));
             HtmlPage.Document.SetProperty("cookie", cookieKey);

@@ -64,7 +64,7 @@ namespace SyraTec.Silverlight.Frame.Pages.Sys
                 rootTM.DataContext = tm;
                 if (this.MenuTV.Items.Count < 1)
                 {
-                    this.MenuFormG.DataContext = tm;
+                    this.MenuFormG.DataContext = Utility.DeepCopy(tm);
                     rootTM.IsSelected = true;
                 }
                 rootTM.IsExpanded = true;

@@ -69,7 +69,7 @@ namespace RTMDemo.Frame.Pages.Sys
                 // Only the first top menu is preselected and bound to the form.
                 if (MenuTV.Items.Count < 1)
                 {
-                    MenuFormG.DataContext = tm;
+                    MenuFormG.DataContext = Utility.DeepCopy(tm);
                     trItem.IsSelected = true;
                 }
                 trItem.IsExpanded = true;
