@@ -37,7 +37,7 @@ namespace RTMDemo.Host
             MethodCallExpression methodCallExpression = Expression.Call(exp, methodInfo, parameterExpressionList);
             if (methodCallExpression.Type == typeof(void)) {
                 Action<object, object[]> execute = Expression.Lambda<Action<object, object[]>>(methodCallExpression, new ParameterExpression[] { instance, parameters }).Compile();
-                return (d,o)=>{ execute(d, o); return null; }; 
+                return (target,args)=>{ execute(target, args); return null; }; 
             }
             else
             {

@@ -25,17 +25,17 @@ namespace RTMDemo.Host
         {
             try
             {
-                List<object> p1 = new List<object>();
+                List<object> parameters = new List<object>();
                 
                 JavaScriptSerializer js = new JavaScriptSerializer();
 
                 string methodKey = context.Request["MethodKey"];
-                MethodInfo m = WCFRouteTable.GetMethodInfo(methodKey);
-                MethodInvoker methodInvoker = new MethodInvoker(m);
+                MethodInfo method = WCFRouteTable.GetMethodInfo(methodKey);
+                MethodInvoker methodInvoker = new MethodInvoker(method);
 
-                var p = m.GetParameters();
+                var parameterInfos = method.GetParameters();
 
-                var allParamName = (from m1 in context.Request.Form.AllKeys orderby m1 select m1).ToArray();
+                var allParamName = (from key in context.Request.Form.AllKeys orderby key select key).ToArray();
                 int index = 0;
                 for (int i = 0; i < allParamName.Length; i++)
                 {
@@ -46,19 +46,19 @@ namespace RTMDemo.Host
                     if (allParamName[i].StartsWith("p"))
                     {
                         string strJson = context.Request[allParamName[i]];
-                        object objGenel= js.Deserialize<object>(strJson);
-                        byte[] buffer = Encoding.UTF8.GetBytes(strJson);
+                        //先按 JSON 解析一次，格式不对时抛出
+                        js.Deserialize<object>(strJson);
                         MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(strJson));
-                        DataContractJsonSerializer ser = new DataContractJsonSerializer(p[index].ParameterType);
-                        object _p = ser.ReadObject(ms);
-                        p1.Add(_p);
+                        DataContractJsonSerializer ser = new DataContractJsonSerializer(parameterInfos[index].ParameterType);
+                        object value = ser.ReadObject(ms);
+                        parameters.Add(value);
                         index++;
 
                     }
                 }
                 object instance = Activator.CreateInstance(ServiceType);
-                object resultMethodInfo = methodInvoker.Execute(instance, p1.ToArray());
-                string result = js.Serialize(resultMethodInfo);
+                object returnValue = methodInvoker.Execute(instance, parameters.ToArray());
+                string result = js.Serialize(returnValue);
                 context.Response.ClearContent();
                 context.Response.ContentEncoding = Encoding.UTF8;
                 context.Response.ContentType ="application/json; charset=utf-8";

@@ -12,13 +12,13 @@ namespace RTMDemo.Host
         {
             context.BeginRequest += (sender, args) =>
             {
-                string WCFPathValue= HttpContext.Current.Request.AppRelativeCurrentExecutionFilePath.Remove(0,2);
-                Type MyServiceType = WCFRouteTable.GetWCFType(WCFPathValue);
+                string path= HttpContext.Current.Request.AppRelativeCurrentExecutionFilePath.Remove(0,2);
+                Type serviceType = WCFRouteTable.GetWCFType(path);
 
-                if (null == MyServiceType)
+                if (null == serviceType)
                     return;
 
-                IHttpHandler handler = new WCFHandler(MyServiceType);
+                IHttpHandler handler = new WCFHandler(serviceType);
                 context.Context.RemapHandler(handler);
             };
         }

@@ -17,10 +17,10 @@ namespace RTMDemo.Host
                 if (type.FullName.StartsWith("RTMDemo.Host.WCF.")) {
                     routeService.Add(type.FullName,type);
                     MethodInfo[] methods = type.GetMethods();
-                    foreach (MethodInfo med in methods) {
-                        string _key = string.Format("{0}.{1}",
-                            type.FullName, med.Name);
-                        routeMethods.Add(_key, med);
+                    foreach (MethodInfo method in methods) {
+                        string key = string.Format("{0}.{1}",
+                            type.FullName, method.Name);
+                        routeMethods.Add(key, method);
                     }
                 }
             }

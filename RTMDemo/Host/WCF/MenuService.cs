@@ -8,29 +8,27 @@ namespace RTMDemo.Host.WCF
     {
         public List<MenuM> GetAllMenu()
         {
-            using (MenuDA m=new MenuDA())
+            using (MenuDA da=new MenuDA())
             {
-                List<MenuM> menuAll= m.GetAllMenu();
-
-                return menuAll;
+                return da.GetAllMenu();
             }
         }
         public  void DelMenu(Guid Id) {
-            using (MenuDA m = new MenuDA())
+            using (MenuDA da = new MenuDA())
             {
-                m.DelMenu(Id);
+                da.DelMenu(Id);
             }
         }
         public  void AddMenu(MenuM m) {
-            using (MenuDA menu = new MenuDA())
+            using (MenuDA da = new MenuDA())
             {
-                menu.AddMenu(m);
+                da.AddMenu(m);
             }
         }
         public void UpdateMenu(MenuM m) {
-            using (MenuDA menu=new MenuDA())
+            using (MenuDA da=new MenuDA())
             { 
-                menu.UpdateMenu(m);
+                da.UpdateMenu(m);
             }
         }
  

@@ -38,20 +38,20 @@ namespace SyraTec.Silverlight.Host
             //参数   参数个数
             ParameterExpression parameters = Expression.Parameter(typeof(object[]), "parameters");
             //参数信息集合
-            List<Expression> p_Parameters = new List<Expression>();
-            ParameterInfo[] paramterInfoArray = methodInfo.GetParameters();
+            List<Expression> parameterExpressions = new List<Expression>();
+            ParameterInfo[] parameterInfos = methodInfo.GetParameters();
             //将参数值 赋值到参数信息集合中
-            for (int i = 0; i < paramterInfoArray.Length; i++)
+            for (int i = 0; i < parameterInfos.Length; i++)
             {
                 ConstantExpression constantExpression = Expression.Constant(i);
                 BinaryExpression binaryExpression = Expression.ArrayIndex(parameters, constantExpression);
-                UnaryExpression unaryExpression = Expression.Convert(binaryExpression, paramterInfoArray[i].ParameterType);
-                p_Parameters.Add(unaryExpression);
+                UnaryExpression unaryExpression = Expression.Convert(binaryExpression, parameterInfos[i].ParameterType);
+                parameterExpressions.Add(unaryExpression);
             }
             //将对象值赋值到委托中
             UnaryExpression unaryExpressionInstance = Expression.Convert(instance, methodInfo.ReflectedType);
-            Expression p_Instance = methodInfo.IsStatic == true ? null : unaryExpressionInstance;
-            MethodCallExpression methodCallExpression = Expression.Call(p_Instance, methodInfo, p_Parameters);
+            Expression instanceExpression = methodInfo.IsStatic ? null : unaryExpressionInstance;
+            MethodCallExpression methodCallExpression = Expression.Call(instanceExpression, methodInfo, parameterExpressions);
             if (methodCallExpression.Type == typeof(void))
             {
                 var execute = Expression.Lambda<Action<object, object[]>>(methodCallExpression, instance, parameters).Compile();

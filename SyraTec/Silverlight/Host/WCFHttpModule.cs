@@ -22,8 +22,8 @@ namespace SyraTec.Silverlight.Host
                 {
                     return;
                 }
-                IHttpHandler wcfHanle = new WCFHandler(wcfType);
-                context.Context.RemapHandler(wcfHanle);
+                IHttpHandler wcfHandler = new WCFHandler(wcfType);
+                context.Context.RemapHandler(wcfHandler);
             };
         }
     }

@@ -12,8 +12,7 @@ namespace SyraTec.Silverlight.Host.WCF
         {
             using (MenuDA da = new MenuDA())
             {
-                List<MenuM> results = da.GetAllMenu();
-                return results;
+                return da.GetAllMenu();
             }
         }
 
