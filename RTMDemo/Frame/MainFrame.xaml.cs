@@ -19,9 +19,9 @@ namespace RTMDemo.Frame
         public MainFrame()
         {
             InitializeComponent();
-            this.Loaded += new RoutedEventHandler(MainPage_Loaded);
+            this.Loaded += new RoutedEventHandler(MainFrame_Loaded);
         }
-        void MainPage_Loaded(object sender, RoutedEventArgs e)
+        void MainFrame_Loaded(object sender, RoutedEventArgs e)
         {
             LoginForm form = new LoginForm();
             // Pages and menus load only after the dialog closes with DialogResult true (OK).
@@ -43,8 +43,8 @@ namespace RTMDemo.Frame
             MenuService ms = new MenuService();
             ms.Completed += (object o, ServiceEventArgs re) => 
             {
-                List<MenuM> mylist = re.Result as List<MenuM>;
-                ViewUtility.AllMenu = mylist;
+                List<MenuM> allMenus = re.Result as List<MenuM>;
+                ViewUtility.AllMenu = allMenus;
                 // Top buttons can only be built once the asynchronous menu call has filled
                 // AllMenu.
                 InitTopMenu();
@@ -82,12 +82,12 @@ namespace RTMDemo.Frame
             var tMenu = hbt.DataContext as MenuM;
             this.lblMenuText.Content = tMenu.MenuName;
 
-            var ApplicationList = from m in ViewUtility.AllMenu
-                                  where m.ParentId == tMenu.Id
-                                  orderby m.OrderNum
-                                  select m;
+            var childMenus = from m in ViewUtility.AllMenu
+                             where m.ParentId == tMenu.Id
+                             orderby m.OrderNum
+                             select m;
 
-            this.left_panel.ItemsSource = ApplicationList;
+            this.left_panel.ItemsSource = childMenus;
         }
 
         void left_panel_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -120,15 +120,15 @@ namespace RTMDemo.Frame
             // The handler is detached while the tab is built and selected, so changes made here
             // cannot re-enter it.
             this.left_panel.SelectionChanged -= left_panel_SelectionChanged;
-            object sampleObject =
+            object page =
                 App.Current.GetType().Assembly.CreateInstance(url);
-            PageContainer ti_t = new PageContainer();
-            ti_t.Header = mm.MenuName;
-            ti_t.DataContext = mm;
-            ti_t.Content = sampleObject;
+            PageContainer pageItem = new PageContainer();
+            pageItem.Header = mm.MenuName;
+            pageItem.DataContext = mm;
+            pageItem.Content = page;
 
-            this.tbControl.Items.Add(ti_t);
-            this.tbControl.SelectedItem = ti_t;
+            this.tbControl.Items.Add(pageItem);
+            this.tbControl.SelectedItem = pageItem;
             this.left_panel.SelectionChanged += left_panel_SelectionChanged;
 
         }
@@ -159,8 +159,6 @@ namespace RTMDemo.Frame
             ti.Header = title;
             var tabStyle = (Style)this.Resources["tabItem"];
             ti.Style = tabStyle;
-            bool flag = true;
-
             foreach (object o in this.tbControl.Items)
             {
                 TabItem tti = o as TabItem;
@@ -170,15 +168,10 @@ namespace RTMDemo.Frame
                 if (tti.Header.Equals(ti.Header))
                 {
                     tbControl.SelectedItem = tti;
-                    flag = false;
                     return;
                 }
             }
 
-            if (!flag)
-            {
-                return;
-            }
             tbControl.Items.Add(ti);
             tbControl.SelectedItem = ti;
 
@@ -193,9 +186,9 @@ namespace RTMDemo.Frame
         {
             // The items are copied first because removing from Items while enumerating it would
             // break the enumeration.
-            List<object> t = tbControl.Items.ToList<object>();
+            List<object> items = tbControl.Items.ToList<object>();
 
-            foreach (var obj in t)
+            foreach (var obj in items)
             {
                 if (obj == tbControl.SelectedItem)
                 {

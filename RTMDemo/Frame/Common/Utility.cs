@@ -32,36 +32,33 @@ namespace RTMDemo.Frame.Common
 
         public static void DeleteCookie(string key)
         {
-            var cookieString = HtmlPage.Document.GetProperty("cookie") as string;
-
             // An expiry in the past makes the browser drop the cookie; no path is given, so only
             // the cookie at the default path matches.
             DateTime expireTime = DateTime.UtcNow - TimeSpan.FromDays(1);
-            var cookieKey = String.Format("{0}=;expires={1}", key, expireTime.ToString("R"));
-            HtmlPage.Document.SetProperty("cookie", cookieKey);
+            var cookie = String.Format("{0}=;expires={1}", key, expireTime.ToString("R"));
+            HtmlPage.Document.SetProperty("cookie", cookie);
         }
 
         public static void SetCookie(string key, string value)
         {
             DateTime expireTime = DateTime.UtcNow + TimeSpan.FromDays(7);
             // value must not contain ';', which would end the cookie value.
-            var cookieKey = String.Format("{0}={1};expires={2}", key, value, expireTime.ToString("R"));
-            HtmlPage.Document.SetProperty("cookie", cookieKey);
+            var cookie = String.Format("{0}={1};expires={2}", key, value, expireTime.ToString("R"));
+            HtmlPage.Document.SetProperty("cookie", cookie);
         }
 
         /// <summary>
-        /// tar must not be null and its type must be serializable by DataContractJsonSerializer;
+        /// target must not be null and its type must be serializable by DataContractJsonSerializer;
         /// the copy has the same runtime type.
         /// </summary>
-        public static object DeepCopy(object tar)
+        public static object DeepCopy(object target)
         {
             MemoryStream memoryStream = new MemoryStream();
 
-            DataContractJsonSerializer json = new DataContractJsonSerializer(tar.GetType());
-            json.WriteObject(memoryStream, tar);
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(target.GetType());
+            serializer.WriteObject(memoryStream, target);
             memoryStream.Seek(0, SeekOrigin.Begin);
-            object obj = json.ReadObject(memoryStream);
-            return obj;
+            return serializer.ReadObject(memoryStream);
         }
     }
 }

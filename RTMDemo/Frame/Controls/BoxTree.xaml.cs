@@ -35,7 +35,7 @@ namespace RTMDemo.Frame.Controls
         public List<Node> Nodes = new List<Node>();
         public Node FirstNode;
         public double totalWidth;
-        public double totalHight;
+        public double totalHeight;
         public double drawingScale = 1;
 
         public double buttonWidth;
@@ -43,7 +43,7 @@ namespace RTMDemo.Frame.Controls
         public double plusButtonWidth;
         public double plusButtonHeight;
 
-        public double levelHight;
+        public double levelHeight;
         public double minHorizontalSpace;
         public double minVerticalSpace;
         public double fontSize;
@@ -85,13 +85,13 @@ namespace RTMDemo.Frame.Controls
             LinesStrokeThickness = 1 * drawingScale;
             // At drawingScale 1 a row is 50 + 2 × 20 = 90 high, leaving 20 above and below each
             // box for connectors.
-            levelHight = buttonHeight + minVerticalSpace * 2;
+            levelHeight = buttonHeight + minVerticalSpace * 2;
 
             this.MyCanvas.Width = buttonWidth;
             this.MyCanvas.Height = buttonHeight;
 
             totalWidth = this.MyCanvas.Width;
-            totalHight = this.MyCanvas.Height;
+            totalHeight = this.MyCanvas.Height;
 
             Nodes[0].ChildWidth = buttonWidth + minHorizontalSpace;
             Nodes[0].StartX = 0;
@@ -105,8 +105,7 @@ namespace RTMDemo.Frame.Controls
 
             DrawSonNodes(FirstNode);
 
-            this.MyCanvas.Width += 300
-            ;
+            this.MyCanvas.Width += 300;
         }
 
 
@@ -118,10 +117,10 @@ namespace RTMDemo.Frame.Controls
 
             // Keeps the canvas one spare row below the deepest level; level 3 at scale 1 gives 90
             // × 5 = 450.
-            if (totalHight < levelHight * (level + 2))
+            if (totalHeight < levelHeight * (level + 2))
             {
-                totalHight = levelHight * (level + 2);
-                this.MyCanvas.Height = totalHight;
+                totalHeight = levelHeight * (level + 2);
+                this.MyCanvas.Height = totalHeight;
             }
 
             var children = Nodes.Where(n => n.PID == parent.ID).ToArray();
@@ -216,15 +215,15 @@ namespace RTMDemo.Frame.Controls
             var children = Nodes.Where(n => n.PID == parent.ID).OrderBy(n => n.NodeOrder).ToArray();
 
             //draw horizontal lines between sub-nodes
-            if (children.Count() > 0)
+            if (children.Length > 0)
             {
                 Line horLine = new Line();
                 horLine.X1 = children[0].X + buttonWidth / 2;
                 horLine.X2 = children[children.Length - 1].X + buttonWidth / 2;
                 // The bar sits midway in the gap below the parent: level 1 at scale 1 gives 90 +
                 // 50 + 20 = 160.
-                horLine.Y1 = parent.Level * levelHight + buttonHeight + minVerticalSpace;
-                horLine.Y2 = parent.Level * levelHight + buttonHeight + minVerticalSpace;
+                horLine.Y1 = parent.Level * levelHeight + buttonHeight + minVerticalSpace;
+                horLine.Y2 = parent.Level * levelHeight + buttonHeight + minVerticalSpace;
                 horLine.StrokeThickness = 1;
                 horLine.Stroke = new SolidColorBrush(Colors.Black);
                 this.MyCanvas.Children.Add(horLine);
@@ -297,7 +296,7 @@ namespace RTMDemo.Frame.Controls
             // X is used as the box's left edge here, so the connector lines are placed at X +
             // buttonWidth / 2.
             Canvas.SetLeft(can, node.X);
-            Canvas.SetTop(can, node.Level * levelHight);
+            Canvas.SetTop(can, node.Level * levelHeight);
 
             this.MyCanvas.Children.Add(can);
 
@@ -309,10 +308,10 @@ namespace RTMDemo.Frame.Controls
                 Line verLine = new Line();
                 verLine.X1 = node.X + buttonWidth / 2;
                 verLine.X2 = node.X + buttonWidth / 2;
-                // Starts at the height of the parent's bar: Level × levelHight − minVerticalSpace,
+                // Starts at the height of the parent's bar: Level × levelHeight − minVerticalSpace,
                 // which is 180 − 20 = 160 for level 2.
-                verLine.Y1 = node.Level * levelHight - minVerticalSpace;
-                verLine.Y2 = node.Level * levelHight;
+                verLine.Y1 = node.Level * levelHeight - minVerticalSpace;
+                verLine.Y2 = node.Level * levelHeight;
                 verLine.StrokeThickness = 1;
                 verLine.Stroke = new SolidColorBrush(Colors.Black);
                 this.MyCanvas.Children.Add(verLine);
@@ -326,8 +325,8 @@ namespace RTMDemo.Frame.Controls
                 Line verLine = new Line();
                 verLine.X1 = node.X + buttonWidth / 2;
                 verLine.X2 = node.X + buttonWidth / 2;
-                verLine.Y1 = node.Level * levelHight + buttonHeight;
-                verLine.Y2 = node.Level * levelHight + buttonHeight + minVerticalSpace;
+                verLine.Y1 = node.Level * levelHeight + buttonHeight;
+                verLine.Y2 = node.Level * levelHeight + buttonHeight + minVerticalSpace;
                 verLine.StrokeThickness = 1;
                 verLine.Stroke = new SolidColorBrush(Colors.Black);
                 this.MyCanvas.Children.Add(verLine);

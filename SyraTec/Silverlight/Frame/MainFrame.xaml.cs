@@ -23,12 +23,12 @@ namespace SyraTec.Silverlight.Frame
         public MainFrame()
         {
             InitializeComponent();
-            this.Loaded += new RoutedEventHandler(MainPage_Loaded);
+            this.Loaded += new RoutedEventHandler(MainFrame_Loaded);
             
 
         }
 
-        void MainPage_Loaded(object sender, RoutedEventArgs e)
+        void MainFrame_Loaded(object sender, RoutedEventArgs e)
         {
             LoginForm lform = new LoginForm();
             // Pages and menus load only after the dialog closes with DialogResult true (OK).
@@ -36,8 +36,8 @@ namespace SyraTec.Silverlight.Frame
             {
                 if (lform.DialogResult != true)
                     return;
-                HiPage test = new HiPage();
-                this.Init(test, "欢迎");
+                HiPage hiPage = new HiPage();
+                this.Init(hiPage, "欢迎");
                 // The menu loads asynchronously, so the top buttons appear only when the service
                 // completes.
                 this.InitMenu();
@@ -112,7 +112,6 @@ namespace SyraTec.Silverlight.Frame
             newItem.Header = title;
             Style style = (Style)this.Resources["tabItem"];
             newItem.Style = style;
-            bool add = true;
             foreach (var io in tbControl.Items)
             {
                 TabItem ti = io as TabItem;
@@ -121,11 +120,9 @@ namespace SyraTec.Silverlight.Frame
                 if (ti.Header.Equals(newItem.Header))
                 {
                     this.tbControl.SelectedItem = ti;
-                    add = false;
                     return;
                 }
             }
-            if (!add) return;
             this.tbControl.Items.Add(newItem);
             this.tbControl.SelectedItem = newItem;
         }

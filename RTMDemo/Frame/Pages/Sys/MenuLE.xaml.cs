@@ -32,12 +32,12 @@ namespace RTMDemo.Frame.Pages.Sys
         private void InitTypeCB()
         {
             var asm = Application.Current.GetType().Assembly;
-            var domainType =asm.GetTypes().ToList();
+            var types =asm.GetTypes();
             // TrimStart strips any leading characters found in "RTMDemo.Frame.", not the prefix as
             // a whole. "RTMDemo.Frame.Pages.Sys.MenuLE" becomes "Pages.Sys.MenuLE" because 'P' is
             // not in that set.
             var typeNames =
-                domainType.Where(m => m.IsPublic
+                types.Where(m => m.IsPublic
                 &&m.FullName.StartsWith("RTMDemo.Frame.Pages")
                 &&!m.FullName.EndsWith(".BasePage"))
                 .Select(m => m.FullName.TrimStart("RTMDemo.Frame.".ToArray())).ToList();
@@ -75,11 +75,11 @@ namespace RTMDemo.Frame.Pages.Sys
                 trItem.IsExpanded = true;
                 MenuTV.Items.Add(trItem);
 
-                var childs = ViewUtility.AllMenu.Where(m => m.ParentId == tm.Id).OrderBy(m => m.OrderNum);
-                foreach (var item in childs)
+                var children = ViewUtility.AllMenu.Where(m => m.ParentId == tm.Id).OrderBy(m => m.OrderNum);
+                foreach (var item in children)
                 {
-                    var trZItem = new TreeViewItem() { Header = item.MenuName, DataContext = item };
-                    trItem.Items.Add(trZItem);
+                    var childItem = new TreeViewItem() { Header = item.MenuName, DataContext = item };
+                    trItem.Items.Add(childItem);
                 }
             }
         }

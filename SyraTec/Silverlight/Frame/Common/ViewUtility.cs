@@ -69,17 +69,15 @@ namespace SyraTec.Silverlight.Frame.Common
         /// <returns>界面实例</returns>
         public static Control CreatePage(string typeStr)
         {
-            Control ctl;
             // Only the application's own assembly is searched.
-            Assembly dll = Application.Current.GetType().Assembly;
+            Assembly assembly = Application.Current.GetType().Assembly;
             if (!typeDic.ContainsKey(typeStr))
             {
-                Type type = dll.GetType(typeStr);
+                Type type = assembly.GetType(typeStr);
                 typeDic.Add(typeStr,type);
             }
             // The as cast yields null when the created object is not a Control.
-            ctl = Activator.CreateInstance(typeDic[typeStr]) as Control;
-            return ctl;
+            return Activator.CreateInstance(typeDic[typeStr]) as Control;
         }
 
         /// <summary>

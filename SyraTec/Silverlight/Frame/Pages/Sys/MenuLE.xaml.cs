@@ -31,7 +31,7 @@ namespace SyraTec.Silverlight.Frame.Pages.Sys
 
         private void InitTypeCB()
         {
-            var pageTypes = Application.Current.GetType().Assembly.GetTypes().ToList().Where(m => m.IsPublic && m.FullName.StartsWith("SyraTec.Silverlight.Frame.Pages") && !m.FullName.EndsWith(".BasePage") );
+            var pageTypes = Application.Current.GetType().Assembly.GetTypes().Where(m => m.IsPublic && m.FullName.StartsWith("SyraTec.Silverlight.Frame.Pages") && !m.FullName.EndsWith(".BasePage") );
             // TrimStart strips any leading characters found in this set, not the exact prefix. It
             // stops at "P", which is not in the set, so
             // "SyraTec.Silverlight.Frame.Pages.Sys.MenuLE" becomes "Pages.Sys.MenuLE".
